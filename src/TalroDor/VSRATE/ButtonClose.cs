@@ -1,0 +1,10 @@
+namespace TalroDor.VSRATE
+{
+    public class ButtonClose : UnityEngine.MonoBehaviour
+    {
+        public void OnClickedClose()
+        {
+            RateUsManager.HideRateUsWindows();
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+using FyberPlugin;
+/// <summary>
+/// Start and Update are empty, so this component adds no behaviour.
+/// </summary>
+public class PaidSetup : MonoBehaviour
+{
+    // Start is called before the first frame update
+    void Start()
+    {
+    }
+
+    // Update is called once per frame
+    void Update ()
+    {
+
+	}
+}
