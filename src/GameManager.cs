@@ -439,12 +439,10 @@ public class GameManager : MonoBehaviour {
                 }
             }
         }
-        // profitModifier is not applied here, while the displayed per-house rent in SetRents
-        // includes it.
-        PlayerData.instance.gold = PlayerData.instance.gold + rentPromogo * managerRentBonyses[district]/100 * rentBonus;
+        PlayerData.instance.gold = PlayerData.instance.gold + rentPromogo * managerRentBonyses[district]/100 * rentBonus * PlayerData.instance.profitModifier;
         // This accumulates one second of income for the per-second label; Update clears it after
         // each display.
-        secAgoGold += rentPromogo * managerRentBonyses[district] / 100 * rentBonus;
+        secAgoGold += rentPromogo * managerRentBonyses[district] / 100 * rentBonus * PlayerData.instance.profitModifier;
         UpdatePlayerGoldText();
     }
 
@@ -583,16 +581,15 @@ public class GameManager : MonoBehaviour {
 
     public void SetManagerBonuses()
     {
+        managerRentBonyses = new BigInteger[] { 100, 100, 100 };
+        managerSaleBonyses = new BigInteger[] { 100, 100, 100 };
         for(int x = 0;x < PlayerData.instance.managersData.Length; x++)
         {
-            // Managers assigned to district 0 are skipped by the > 0 test, so they add no bonus
-            // there.
-            if (PlayerData.instance.managersData[x].curretDistrict > 0)
+            // Unassigned managers have district -1.
+            if (PlayerData.instance.managersData[x].curretDistrict >= 0)
             {
                 if (PlayerData.instance.managersData[x].spech == 0)
                 {
-                    // Each call adds onto the current value; calling it again without resetting,
-                    // as SetUPDistrict does, adds the same manager again.
                     managerRentBonyses[PlayerData.instance.managersData[x].curretDistrict] = managerRentBonyses[PlayerData.instance.managersData[x].curretDistrict] + PlayerData.instance.managersData[x].speschPlus;
                 }
                 else
@@ -761,7 +758,7 @@ public class GameManager : MonoBehaviour {
     void OnApplicationFocus(bool pause)
     {
         Debug.Log("Focus" + pause);
-        if (!pause)
+        if (pause)
         {            
             if (!showAD)
             {                
@@ -885,7 +882,11 @@ public class GameManager : MonoBehaviour {
                 PlayerData.instance.profitModifier = PlayerData.instance.profitModifier + (int)PlayerData.instance.bustersSetings[id].reward;
                 break;
             case BustersSetings.BusterClass.ResetAll:
-                
+                PlayerData.instance.ClearData();
+                PlayerData.instance.LoadData();
+                PlayerData.instance.tapModifier = PlayerData.instance.tapModifier + (int)PlayerData.instance.bustersSetings[id].reward;
+                UpdatePlayerGoldText();
+                SetUPDistrict();
                 break;
             case BustersSetings.BusterClass.TapPlus:
                 PlayerData.instance.tapModifier = PlayerData.instance.tapModifier + (int)PlayerData.instance.bustersSetings[id].reward;
@@ -943,6 +944,14 @@ public class GameManager : MonoBehaviour {
                         }
                         break;
                     case AchivmentsSetings.AchivmentType.ownBusters:
+                        PlayerData.instance.achivmentsSetings[x].nowCount = 0;
+                        for (int a = 0; a < PlayerData.instance.bustersSetings.Length; a++)
+                        {
+                            if (PlayerData.instance.bustersSetings[a].own)
+                            {
+                                PlayerData.instance.achivmentsSetings[x].nowCount = PlayerData.instance.achivmentsSetings[x].nowCount + 1;
+                            }
+                        }
                         if (PlayerData.instance.achivmentsSetings[x].nowCount >= PlayerData.instance.achivmentsSetings[x].count)
                         {
                             ShowAchive();

@@ -74,6 +74,7 @@ public class PlayerData : MonoBehaviour
 
         profitModifier = 1;
         tapModifier = 1;
+        time = System.DateTime.UtcNow.ToLocalTime().ToString();
         
         houseSet = new HouseSetings[]
         {
