@@ -72,7 +72,6 @@ public static class Scene
         // Pools and effects.
         TextManager textManager = Go("TextManager").AddComponent<TextManager>();
         gm.textManager = textManager;
-        textManager.mainCamera = camera;
         // The pools start shown, so that their Start has run before a text or sprite is first sent.
         for (int i = 0; i < 20; i++)
         {
@@ -100,7 +99,6 @@ public static class Scene
         GameObject managersCanvas = Ui("ManagersCanvas", hud, false);
         ManagerCanvas managers = managersCanvas.AddComponent<ManagerCanvas>();
         managers.gameManager = gm;
-        managers.managerCanvasGO = managersCanvas;
         gm.PlayerGoldText1 = Label("Gold1", managersCanvas);
         managers.Holder = Holder("ManagersHolder", managersCanvas);
         managers.managers = Rows("Manager", 20, managers.Holder.gameObject);
@@ -129,7 +127,6 @@ public static class Scene
         GameObject boostersCanvas = Ui("BoostersCanvas", hud, false);
         BustersManager boosters = boostersCanvas.AddComponent<BustersManager>();
         boosters.gameManager = gm;
-        boosters.managerCanvasGO = boostersCanvas;
         gm.PlayerGoldText2 = Label("Gold2", boostersCanvas);
         boosters.Holder = Holder("BoostersHolder", boostersCanvas);
         boosters.busters = Rows("Booster", 17, boosters.Holder.gameObject);
@@ -154,7 +151,6 @@ public static class Scene
         GameObject achievementsCanvas = Ui("AchievementsCanvas", hud, false);
         AchivmentsManager achievements = achievementsCanvas.AddComponent<AchivmentsManager>();
         achievements.gameManager = gm;
-        achievements.managerCanvasGO = achievementsCanvas;
         achievements.Holder = Holder("AchievementsHolder", achievementsCanvas);
         achievements.busters = Rows("Achievement", 10, achievements.Holder.gameObject);
         achievements.managersRT = achievements.busters.Select(a => (RectTransform)a.transform).ToArray();
@@ -174,8 +170,6 @@ public static class Scene
         graph.lines = graph.linesGO.Select(l => (RectTransform)l.transform).ToArray();
 
         KarnavalManager karnaval = Go("Karnaval").AddComponent<KarnavalManager>();
-        karnaval.MainCamera = camera;
-        karnaval.cameraGO = camera.gameObject;
         karnaval.grafmanager = graph;
         karnaval.houseCanvas = homes;
         karnaval.timeToKarnaval = 30;
@@ -287,12 +281,7 @@ public static class Scene
         return gameObject;
     }
 
-    static HouseSceneHolder House(string name, Vector3 at)
-    {
-        HouseSceneHolder house = Go(name, null, true, at).AddComponent<HouseSceneHolder>();
-        house.houseGO = house.gameObject;
-        return house;
-    }
+    static HouseSceneHolder House(string name, Vector3 at) => Go(name, null, true, at).AddComponent<HouseSceneHolder>();
 
     // A start point: the objects sent from it go along +x.
     static Transform Point(string name, Vector3 at)
@@ -318,12 +307,7 @@ public static class Scene
         return button;
     }
 
-    static AudioSource Sound(string name, MusicManager music)
-    {
-        AudioSource source = Go(name, music.gameObject).AddComponent<AudioSource>();
-        source.loop = name.EndsWith("Music");
-        return source;
-    }
+    static AudioSource Sound(string name, MusicManager music) => Go(name, music.gameObject).AddComponent<AudioSource>();
 
     static Sprite[] Sprites(int count) => Enumerable.Range(0, count).Select(i => new Sprite()).ToArray();
 
