@@ -411,9 +411,6 @@ public class GameManager : MonoBehaviour {
                         if (b > 90)
                         {
                             rentPromogo += new BigInteger(PlayerData.instance.houseSet[x].rent);
-                            // tapModifier multiplies the running total for the whole district,
-                            // including houses added earlier in the loop, not just this house.
-                            rentPromogo *= PlayerData.instance.tapModifier;
                             textManager.ShowRentText(homesGO[x].gameObject.transform.position,
                                      AbbreviationGold(new BigInteger(PlayerData.instance.houseSet[x].rent)
                                      * 2 * managerRentBonyses[district] / 100 * rentBonus * PlayerData.instance.profitModifier, 4), true, false);
@@ -423,7 +420,6 @@ public class GameManager : MonoBehaviour {
                         else
                         {
                             homesGO[x].ScaleForm(false);
-                            rentPromogo *= PlayerData.instance.tapModifier;
                             textManager.ShowRentText(homesGO[x].gameObject.transform.position,
                                      AbbreviationGold(new BigInteger(PlayerData.instance.houseSet[x].rent)
                                      * managerRentBonyses[district] / 100 * rentBonus * PlayerData.instance.profitModifier, 4), false, false);
@@ -438,6 +434,10 @@ public class GameManager : MonoBehaviour {
                     }
                 }
             }
+        }
+        if (tap)
+        {
+            rentPromogo *= PlayerData.instance.tapModifier;
         }
         PlayerData.instance.gold = PlayerData.instance.gold + rentPromogo * managerRentBonyses[district]/100 * rentBonus * PlayerData.instance.profitModifier;
         // This accumulates one second of income for the per-second label; Update clears it after
@@ -507,9 +507,9 @@ public class GameManager : MonoBehaviour {
 
     void SetUPDistrict()
     {
+        SetManagerBonuses();
         SetPrises();
         SetRents();
-        SetManagerBonuses();
         SetMangersAvatars();
         SetLock();
         SetUpProgressScrollHomes();

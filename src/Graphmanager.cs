@@ -31,13 +31,13 @@ public class Graphmanager : MonoBehaviour
         summ = -11;
         gameObject.SetActive(true);
         preshensPoz = new Vector3(-290, -45, 0);
+        timerText.text = 10.ToString();
+        GameManager.instance.pause = true;
     }
 
     void Start()
     {
         StartGraphic();
-        timerText.text = 10.ToString();
-        GameManager.instance.pause = true;
     }
 
     void CreateNextLine()

@@ -51,8 +51,8 @@ public class PredatorWalk : MonoBehaviour
 
             walk = false;
             gameObject.SetActive(false);
-            predManager.MinusGold();
             GameManager.instance.textManager.ShowRentText(transform.position, GameManager.instance.AbbreviationGold(PlayerData.instance.gold / 10, 3), false,  true);
+            predManager.MinusGold();
         }
     }
 }

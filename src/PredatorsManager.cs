@@ -83,22 +83,22 @@ public class PredatorsManager : MonoBehaviour
         for (int i = 0; i < spavnTimes; i++)
         {
 
-            // houseSet holds nine houses per district. Houses 3, 5 and 8 unlock spawn points 0, 1
-            // and 2; in district 1 that is house 12 for spawn point 3.
-            if (i == 0 && PlayerData.instance.houseSet[3 + gameManager.curretDistrict * 9].own)
+            // houseSet holds eight houses per district. Houses 3, 5 and 7 unlock spawn points 0, 1
+            // and 2; in district 1 that is house 11 for spawn point 3.
+            if (i == 0 && PlayerData.instance.houseSet[3 + gameManager.curretDistrict * 8].own)
             {
                 gameManager.musicManager.PlayPredatorMusic();
                 predators[randomSwich].StartAttak(spavnPoints[gameManager.curretDistrict * 3]);
                 buttons[0].SetActive(true);
                 walkNow.Add(predators[randomSwich]);
             }
-            if (i == 1 && PlayerData.instance.houseSet[5 + gameManager.curretDistrict * 9].own)
+            if (i == 1 && PlayerData.instance.houseSet[5 + gameManager.curretDistrict * 8].own)
             {
                 predators[randomSwich + 1].StartAttak(spavnPoints[gameManager.curretDistrict * 3 + 1]);
                 buttons[1].SetActive(true);
                 walkNow.Add(predators[randomSwich + 1]);
             }
-            if (i == 2 && PlayerData.instance.houseSet[8 + gameManager.curretDistrict * 9].own)
+            if (i == 2 && PlayerData.instance.houseSet[7 + gameManager.curretDistrict * 8].own)
             {
                 predators[randomSwich + 2].StartAttak(spavnPoints[gameManager.curretDistrict * 3 + 2]);
                 buttons[2].SetActive(true);

@@ -225,19 +225,24 @@ public class JobTests : Play
     [Fact]
     public void AThiefIsStoppedByItsButtonElseTakesATenthOfTheGold()
     {
+        Get<KarnavalManager>("Karnaval").timeToKarnaval = 1000;
         Data.houseSet[3].own = true;
         Until(() => Active("StopThief0"), 15);
         Assert.True(Playing("ThiefSound"));
         Gold = 10000;
         Run("wait 5.1");
         Assert.InRange(Gold, 9000, 9500);
-        Assert.Contains(Get<TextManager>("TextManager").AliverentTexts, t => t.selfText.color.g == 0);
+        Assert.Contains(Get<TextManager>("TextManager").AliverentTexts, t => t.selfText.color.g == 0 && t.selfText.text == "1K");
 
         Until(() => Active("StopThief0"), 15);
         long before = Gold;
         Run("click StopThief0", "wait 5.1");
         Assert.True(Gold > before);
         Assert.DoesNotContain(Get<PredatorsManager>("Thieves").predators, p => p.gameObject.activeSelf);
+
+        Data.houseSet[11].own = true;
+        Run("swipe down", "wait 0.6");
+        Until(() => Active("StopThief0"), 15);
     }
 
     [Fact]

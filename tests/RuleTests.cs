@@ -60,10 +60,12 @@ public class RuleTests : Play
     {
         Gold = 10000000000000;
 
-        Run("click Home0", "click Upgrade0", "click BoostersButton", "click Booster16", "click BoostersClose");
+        Run("click Place0", "click Manager1", "click ManagersClose", "click Home0", "click Upgrade0", "click BoostersButton", "click Booster16", "click BoostersClose");
 
         Assert.Equal((500L, 0, 11), (Gold, Data.houseSet[0].upgradeLVL, Data.tapModifier));
-        Assert.Equal(("500", "50"), (Text("Gold"), Text("Price0")));
+        Assert.Equal(("500", "50", "4/SEC"), (Text("Gold"), Text("Price0"), Text("Rent0")));
+        Run("click MainHome");
+        Assert.Contains(Gold - 500, new long[] { 14 * 11, 18 * 11, 24 * 11, 28 * 11 });
     }
 
     [Fact]
@@ -75,6 +77,8 @@ public class RuleTests : Play
         Until(() => !Active("Chart"), 11);
 
         Assert.InRange(Gold, 90000, 91000);
+        Until(() => Active("Chart"), 2000);
+        Assert.Equal((true, "10"), (GameManager.instance.pause, Text("ChartTimer")));
     }
 
     [Fact]
