@@ -69,8 +69,8 @@ Holder.localPosition = new Vector3(Holder.localPosition.x, 0, Holder.localPositi
             
           
         }
-        // Integer division: 7 rows give 2, so pages 0 to 2 can be reached.
-        maxLixt = curretNumbers / 3;
+        // Pages of three rows: 7 rows give pages 0 to 2, and 6 rows pages 0 and 1.
+        maxLixt = (curretNumbers + 2) / 3 - 1;
         ButtonControll();
         // WaitForSeconds in moveHolder uses scaled time, so a timescale of zero would stall the
         // slide.

@@ -5,6 +5,7 @@ using UnityEngine.SceneManagement;
 using System.Collections;
 using System.Collections.Generic;
 using System.Numerics;
+using Vector3 = UnityEngine.Vector3;
 using UnityEngine.Analytics;
 
 public class BustersManager : MonoBehaviour
@@ -54,6 +55,7 @@ public class BustersManager : MonoBehaviour
     {
         // The holder is set back to the top page. The row positions below assume this.
         curretlist = 0;
+        StopAllCoroutines();
         Holder.localPosition = new Vector3(Holder.localPosition.x, 0, Holder.localPosition.z);
         float newY = 365;
         curretNumbers = 0;
@@ -122,8 +124,9 @@ public class BustersManager : MonoBehaviour
                 busters[i].SetActive(false);
             }
         }
-        // Pages hold three rows each. For example, 7 unowned boosters give page indexes 0 to 2.
-        maxLixt = curretNumbers / 3;
+        // Pages hold three rows each. For example, 7 unowned boosters give page indexes 0 to 2,
+        // and 6 give 0 and 1.
+        maxLixt = (curretNumbers + 2) / 3 - 1;
         ButtonControll();
         moving = false;
         // WaitForSeconds in moveHolder runs on scaled time. With a zero time scale the page

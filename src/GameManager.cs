@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Houses are stored flat in PlayerData.houseSet, eight per district, so district d owns indices
@@ -209,7 +210,7 @@ public class GameManager : MonoBehaviour {
                 }
                 else if ((PlayerData.instance.houseSet[id].upgradeLVL + 1) % 10 == 0)
                 {
-                    PlayerData.instance.houseSet[id].priseUp = (new BigInteger(PlayerData.instance.houseSet[id].priseUp) * 10 / managerSaleBonyses[curretDistrict] * 100).ToString();
+                    PlayerData.instance.houseSet[id].priseUp = (new BigInteger(PlayerData.instance.houseSet[id].priseUp) * 10 * 100 / managerSaleBonyses[curretDistrict]).ToString();
                 }
                 else
                 {
@@ -274,9 +275,7 @@ public class GameManager : MonoBehaviour {
         {
             if (PlayerData.instance.houseSet[x + a].own)
             {
-                // The comparison is strict, so a price exactly equal to the player's gold leaves
-                // the button disabled, while UpgradeButton itself accepts equality.
-                if (new BigInteger(PlayerData.instance.houseSet[x + a].priseUp) < PlayerData.instance.gold)
+                if (new BigInteger(PlayerData.instance.houseSet[x + a].priseUp) <= PlayerData.instance.gold)
                 {
                     upgradesButton[x].interactable = true;
                 }
@@ -288,7 +287,7 @@ public class GameManager : MonoBehaviour {
             }
             else
             {
-                if (new BigInteger(PlayerData.instance.houseSet[x + a].prise) < PlayerData.instance.gold)
+                if (new BigInteger(PlayerData.instance.houseSet[x + a].prise) <= PlayerData.instance.gold)
                 {
                     upgradesButton[x].interactable = true;
                 }
@@ -330,7 +329,7 @@ public class GameManager : MonoBehaviour {
                     if (b > prefikses.Length - 1)
                     {
                         ye += prefikses[prefikses.Length - 1];
-                        b = b - prefikses.Length - 1;
+                        b = b - prefikses.Length;
                     }
 
                     ye += prefikses[b];
@@ -574,7 +573,7 @@ public class GameManager : MonoBehaviour {
         SetUpProgressScrollHomes();
         //Revard PArt
         //Timeout
-        int timeout = (int)(System.DateTime.UtcNow.ToLocalTime() - DateTime.Parse(PlayerData.instance.time)).TotalSeconds;
+        int timeout = (int)(System.DateTime.UtcNow.ToLocalTime() - DateTime.Parse(PlayerData.instance.time, CultureInfo.InvariantCulture)).TotalSeconds;
         GiveRevard(timeout);
 
 	}
@@ -763,14 +762,14 @@ public class GameManager : MonoBehaviour {
             if (!showAD)
             {                
                 PlayerData.instance.LoadData();
-                int timeout = (int)(System.DateTime.UtcNow.ToLocalTime() - DateTime.Parse(PlayerData.instance.time)).TotalSeconds;
+                int timeout = (int)(System.DateTime.UtcNow.ToLocalTime() - DateTime.Parse(PlayerData.instance.time, CultureInfo.InvariantCulture)).TotalSeconds;
                 GiveRevard(timeout);
             }
         }
         else 
         {
             Debug.Log(System.DateTime.UtcNow.ToLocalTime());
-            PlayerData.instance.time = System.DateTime.UtcNow.ToLocalTime().ToString();
+            PlayerData.instance.time = System.DateTime.UtcNow.ToLocalTime().ToString(CultureInfo.InvariantCulture);
             PlayerData.instance.SaveData();
         }
     }
@@ -824,7 +823,7 @@ public class GameManager : MonoBehaviour {
     void OnApplicationQuit()
     {
         Debug.Log(System.DateTime.UtcNow.ToLocalTime());
-        PlayerData.instance.time = System.DateTime.UtcNow.ToLocalTime().ToString();
+        PlayerData.instance.time = System.DateTime.UtcNow.ToLocalTime().ToString(CultureInfo.InvariantCulture);
         PlayerData.instance.SaveData();
         Debug.Log("application out");
     }
@@ -857,7 +856,7 @@ public class GameManager : MonoBehaviour {
             if (b > prefikses.Length - 1)
             {
                 _returner += prefikses[prefikses.Length -1];
-                b = b - prefikses.Length - 1;
+                b = b - prefikses.Length;
             }
             _returner += prefikses[b];
         }

@@ -211,8 +211,8 @@ public class ManagerCanvas : MonoBehaviour
             }
         }
 
-        // Pages of three rows. Seven listed managers give 7/3 - 1 = 1, so pages 0 and 1.
-        maxLixt = curretNumbers / 3 - 1;
+        // Pages of three rows. Seven listed managers give 9/3 - 1 = 2, so pages 0 to 2.
+        maxLixt = (curretNumbers + 2) / 3 - 1;
 
         ButtonControll();
 

@@ -74,7 +74,7 @@ public class PlayerData : MonoBehaviour
 
         profitModifier = 1;
         tapModifier = 1;
-        time = System.DateTime.UtcNow.ToLocalTime().ToString();
+        time = System.DateTime.UtcNow.ToLocalTime().ToString(System.Globalization.CultureInfo.InvariantCulture);
         
         houseSet = new HouseSetings[]
         {
@@ -187,7 +187,7 @@ public class PlayerData : MonoBehaviour
     public void ClearData()
     {
         PlayerPrefs.DeleteAll();
-        Initialize();
+        LoadDefault();
     }
 
     void SaveToBinaryFile()
@@ -242,7 +242,7 @@ public class PlayerData : MonoBehaviour
         }
         else
         {
-            Initialize();
+            LoadDefault();
             SaveToBinaryFile();
         }
     }

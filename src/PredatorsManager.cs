@@ -72,8 +72,8 @@ public class PredatorsManager : MonoBehaviour
 
     void Spavnpredators()
     {
-        // The integer Range gives 1 or 2.
-        int spavnTimes = Random.Range(1, 3);
+        // The integer Range gives 1 to 3.
+        int spavnTimes = Random.Range(1, 4);
 
 
         // The wave uses up to randomSwich + 2. Range excludes its max, so predators needs more

@@ -136,6 +136,7 @@ namespace UnityEngine
         internal bool awoken, on, started;
 
         public void StartCoroutine(System.Collections.IEnumerator routine) => EngineLoop.StartCoroutine(this, routine);
+        public void StopAllCoroutines() => EngineLoop.StopCoroutines(this);
         public static void print(object message) => Debug.Log(message);
     }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using TalroDor.VSRATE;
@@ -25,6 +26,10 @@ public class JobTests : Play
 
         Assert.Equal(450, Gold);
         Assert.Equal(1, Data.houseSet[0].upgradeLVL);
+        Program.Quit();
+        File.Delete(Path.Combine(folder, "playerDatav0_2.dat"));
+        Program.Start(folder);
+        Assert.Equal((500L, 24), (Gold, Data.houseSet.Length));
     }
 
     [Fact]
@@ -126,8 +131,12 @@ public class JobTests : Play
     [Fact]
     public void TheTimeAwayPaysHalfItsSecondsOfRentWhenTheGameComesBack()
     {
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        Program.Quit();
+        CultureInfo.CurrentCulture = new CultureInfo("en-US");
+        Program.Start(folder);
         Run("focus off");
-        Data.time = DateTime.UtcNow.ToLocalTime().AddSeconds(-100).ToString();
+        Data.time = DateTime.UtcNow.ToLocalTime().AddSeconds(-100).ToString(CultureInfo.InvariantCulture);
         Data.SaveData();
 
         Run("focus on");
@@ -148,6 +157,8 @@ public class JobTests : Play
         Assert.Equal(("500", "Marc Quben", "+1% TO INCOME"), (Text("ManagerPrice0"), Text("ManagerName1"), Text("ManagerSpec1")));
         Run("click ManagersDown", "wait 1.1");
         Assert.Equal(900, Get<RectTransform>("ManagersHolder").localPosition.y, 1);
+        for (int page = 2; page <= 6; page++) Run("click ManagersDown", "wait 1.1");
+        Assert.Equal(5400, Get<RectTransform>("ManagersHolder").localPosition.y, 1);
 
         Gold = 40000;
         Run("click Manager1");
@@ -309,6 +320,11 @@ public class JobTests : Play
         Data.houseSet[0].own = Data.houseSet[1].own = false;
         Run("click WheelButton", "wait 1.1");
         Assert.True(Active("WheelPanel"));
+        GMHZ_Show.IncentivizedAvailable = false;
+        Run("click SpinButton");
+        GMHZ_Show.IncentivizedAvailable = true;
+        Run("wait 9", "click BonusButton", "click Earn");
+        Assert.True(Get<Button>("WheelClose").interactable);
 
         Run("click SpinButton");
         Assert.False(Get<Button>("WheelClose").interactable);
@@ -343,8 +359,10 @@ public class JobTests : Play
         PlayerPrefsEx.SetFloat("volume", 0.5f);
         PlayerPrefsEx.SetString("name", "Ann");
         PlayerPrefsEx.SetBool("music", true);
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         PlayerPrefsEx.SetDateTime("day", day);
 
+        CultureInfo.CurrentCulture = new CultureInfo("en-US");
         Restart();
 
         Assert.Equal((7, 0.5f, "Ann", true, day),

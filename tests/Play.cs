@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
@@ -14,6 +15,7 @@ public abstract class Play : IDisposable
     protected readonly string folder = Path.Combine(Path.GetTempPath(), "tycoon-test-" + Guid.NewGuid().ToString("N"));
     readonly StringWriter output = new StringWriter(), errors = new StringWriter();
     readonly TextWriter stdout = Console.Out, stderr = Console.Error;
+    readonly CultureInfo culture = CultureInfo.CurrentCulture;
 
     protected Play()
     {
@@ -26,6 +28,7 @@ public abstract class Play : IDisposable
     {
         Program.Quit();
         GMHZ_Show.IncentivizedAvailable = true;
+        CultureInfo.CurrentCulture = culture;
         Console.SetOut(stdout);
         Console.SetError(stderr);
         Directory.Delete(folder, true);

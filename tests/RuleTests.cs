@@ -33,7 +33,7 @@ public class RuleTests : Play
 
         Run("wait 1.1", "click Home0", "click Upgrade0");
 
-        Assert.Equal((25600 * 10 / 210 * 100).ToString(), Data.houseSet[0].priseUp);
+        Assert.Equal((25600 * 1000 / 210).ToString(), Data.houseSet[0].priseUp);
     }
 
     [Fact]
@@ -42,6 +42,7 @@ public class RuleTests : Play
         GameManager game = GameManager.instance;
 
         Assert.Equal(("9999", "10K", "1234M"), (game.AbbreviationGold(9999, 4), game.AbbreviationGold(10000, 4), game.AbbreviationGold(1234567890, 4)));
+        Assert.Equal("10DK", game.AbbreviationGold(new BigInteger("1" + new string('0', 43)), 4));
     }
 
     [Fact]

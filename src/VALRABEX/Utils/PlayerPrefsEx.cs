@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 namespace VALRABEX.Utils
 {
@@ -71,14 +72,14 @@ namespace VALRABEX.Utils
 
 		public static DateTime GetDateTime(string _name, DateTime _defaultValue)
 		{			
-			// The round trip uses the current culture's date format both ways, so a value saved
-			// under one culture may fail to parse under another.
-			return DateTime.Parse(GetString(_name, _defaultValue.ToString()));
+			// The round trip uses the invariant culture both ways, so a change of the device's
+			// language or region between them does not change the date.
+			return DateTime.Parse(GetString(_name, _defaultValue.ToString(CultureInfo.InvariantCulture)), CultureInfo.InvariantCulture);
 		}
 
 		public static void SetDateTime(string _name, DateTime _value)
 		{
-			SetString(_name, _value.ToString());
+			SetString(_name, _value.ToString(CultureInfo.InvariantCulture));
 		}
 	}
 

@@ -50,7 +50,7 @@ namespace VALRABEX.Plugins.RewardSpin
 
         public void Init()
         {
-            if (spinBtn)
+            if (spinWheelBtn)
             {
                 // The wheel button opens the panel and the spin button asks for an ad. Both start
                 // enabled only if an ad is ready at Init.
@@ -71,11 +71,13 @@ namespace VALRABEX.Plugins.RewardSpin
         }
 
         /// <summary>
-        /// Also runs when an ad isn't finished. It reopens the panel and restarts the ad check so
-        /// the player can try again.
+        /// Also runs when an ad isn't finished. It detaches that ad's handlers, reopens the panel
+        /// and restarts the ad check so the player can try again.
         /// </summary>
         void InitSpin()
         {
+            GMHZ_Show.IncentivizedComplited -= ActivateSpin;
+            GMHZ_Show.IncentivizedIncomplited -= InitSpin;
             SetActive(true);
             RewardSpinScript.instance.StartCheckAds();
             RewardSpinScript.instance.itemNumber = 0;
@@ -85,8 +87,8 @@ namespace VALRABEX.Plugins.RewardSpin
         {
             // Disabled until CheckAds finds the next ad, so one click can't ask for two ads.
             spinBtn.interactable = false;
-            // Attached just before the ad shows. They are detached on close, after a spin and on
-            // destroy.
+            // Attached just before the ad shows. They are detached on close, after a spin, when
+            // the ad isn't finished and on destroy.
             GMHZ_Show.IncentivizedComplited += ActivateSpin;
             GMHZ_Show.IncentivizedIncomplited += InitSpin;
             GMHZ_Show.Instance.ShowIncentivized();

@@ -46,9 +46,8 @@ namespace VALRABEX.Plugins.RewardSpin
         void SetupWheel()
         {
             spinning = false;
-            // Integer division: 8 cells give 45 each, but 7 give 51, which covers only 357
-            // degrees.
-            anglePerItem = 360 / RewardSpinScript.instance.spinWheelSetup.rewardsList.Length;
+            // 8 cells give 45 degrees each, and 7 give 51.43.
+            anglePerItem = 360f / RewardSpinScript.instance.spinWheelSetup.rewardsList.Length;
         }
 
         public void StartSpin()
