@@ -754,10 +754,10 @@ public class GameManager : MonoBehaviour {
     /// On losing focus the current time is saved; on regaining it the offline reward is computed,
     /// unless the five-second window after an ad is still open.
     /// </summary>
-    void OnApplicationFocus(bool pause)
+    void OnApplicationFocus(bool hasFocus)
     {
-        Debug.Log("Focus" + pause);
-        if (pause)
+        Debug.Log("Focus" + hasFocus);
+        if (hasFocus)
         {            
             if (!showAD)
             {                
