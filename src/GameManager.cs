@@ -832,12 +832,12 @@ public class GameManager : MonoBehaviour {
     /// Меняет текст денег в удобочитаемый вид
     /// </summary>
     /// <param name="number">кол-во денег</param>
-    /// <param name="сharactersInNumber">кол-во символов вывода</param>
-    public string AbbreviationGold(BigInteger number, int сharactersInNumber)
+    /// <param name="charactersInNumber">кол-во символов вывода</param>
+    public string AbbreviationGold(BigInteger number, int charactersInNumber)
     {
         string _returner;
         BigInteger between = 1;
-        for (int x = 0; x < сharactersInNumber; x++)
+        for (int x = 0; x < charactersInNumber; x++)
         {
             between = between * 10;
         }
