@@ -46,7 +46,7 @@ Holder.localPosition = new Vector3(Holder.localPosition.x, 0, Holder.localPositi
                 {
                     ImageAchive[i].color = new Color(1, 1, 1);
                 }
-                names[i].text = PlayerData.instance.achivmentsSetings[i].message.ToString();
+                names[i].text = PlayerData.instance.achivmentsSetings[i].message;
                 // A type not listed here leaves that row's previous description text in place.
                 switch (PlayerData.instance.achivmentsSetings[i].achivmentType)
                 {

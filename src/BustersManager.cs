@@ -101,8 +101,8 @@ public class BustersManager : MonoBehaviour
                     prises[i].text = tmpPrise.ToString();
                 }
                 avatars[i].sprite = avatarsSprite[i];
-                names[i].text = PlayerData.instance.bustersSetings[i].message.ToString();
-                trueBoosterName[i].text = PlayerData.instance.bustersSetings[i].name.ToString();
+                names[i].text = PlayerData.instance.bustersSetings[i].message;
+                trueBoosterName[i].text = PlayerData.instance.bustersSetings[i].name;
                 switch (PlayerData.instance.bustersSetings[i].busterClass)
                 {
                     case BustersSetings.BusterClass.PlusMoney:

@@ -193,8 +193,7 @@ public class GameManager : MonoBehaviour {
     public void UpgradeButton(int id)
     {
         
-        int a = curretDistrict * 8;
-        id = id + a;
+        id = id + curretDistrict * 8;
         if (PlayerData.instance.houseSet[id].own)
         {
             //Upgrade
@@ -345,7 +344,7 @@ public class GameManager : MonoBehaviour {
             }
             else
             {
-                homesButtonRentText[x].text = 0.ToString() + "/SEC";
+                homesButtonRentText[x].text = "0/SEC";
             }
         }
     }
@@ -377,11 +376,8 @@ public class GameManager : MonoBehaviour {
     void HomeProgerssScroll(int houseId,int scrollbarId)
     {
 
-        int a = PlayerData.instance.houseSet[houseId].upgradeLVL;
-        int b = 10;
-        int c = a % 10;
-        homesSliderProgerss[scrollbarId].maxValue = b;
-        homesSliderProgerss[scrollbarId].value = c;
+        homesSliderProgerss[scrollbarId].maxValue = 10;
+        homesSliderProgerss[scrollbarId].value = PlayerData.instance.houseSet[houseId].upgradeLVL % 10;
     }
 
     #endregion

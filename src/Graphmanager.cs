@@ -31,7 +31,7 @@ public class Graphmanager : MonoBehaviour
         summ = -11;
         gameObject.SetActive(true);
         preshensPoz = new Vector3(-290, -45, 0);
-        timerText.text = 10.ToString();
+        timerText.text = "10";
         GameManager.instance.pause = true;
     }
 
@@ -62,7 +62,7 @@ public class Graphmanager : MonoBehaviour
 
             // This is the vertical change: sqrt(90² - 45²) ≈ 78 at 60 degrees. The square root
             // loses the sign, so the angle's sign picks the direction.
-            float minus = (float)System.Math.Sqrt((double)(length * length - 45 * 45));
+            float minus = (float)System.Math.Sqrt(length * length - 45 * 45);
 
         if (angle > 0)
         {

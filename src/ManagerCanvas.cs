@@ -191,7 +191,7 @@ public class ManagerCanvas : MonoBehaviour
                 {
                     prises[i].text = "ACTIVATE";
                 }
-                names[i].text = PlayerData.instance.managersData[i].name.ToString();
+                names[i].text = PlayerData.instance.managersData[i].name;
                 avatars[i].sprite = gameManager.managersSprines[PlayerData.instance.managersData[i].portret];
 
                 if(PlayerData.instance.managersData[i].spech == 0)

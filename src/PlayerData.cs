@@ -195,13 +195,10 @@ public class PlayerData : MonoBehaviour
 
         using (FileStream file = File.Create(Application.persistentDataPath + savePath))
         {
-            string goldString = gold.ToString();
-
-          
             BinaryFormatter bf = new BinaryFormatter();
             GameData data = new GameData()
             {
-                gold = goldString,
+                gold = gold.ToString(),
                 time = time,
 
                 houseSet = houseSet,
@@ -225,10 +222,7 @@ public class PlayerData : MonoBehaviour
                 BinaryFormatter bf = new BinaryFormatter();
                 GameData data = (GameData)bf.Deserialize(file);
 
-                //gold
-                string goldString = data.gold;
-              
-                gold = new BigInteger(goldString);
+                gold = new BigInteger(data.gold);
 
                 time = data.time;
 
