@@ -269,12 +269,12 @@ public class GameManager : MonoBehaviour {
 
     void SetPrises()
     {
-        int a = curretDistrict * 8;
+        int firstHouse = curretDistrict * 8;
         for (int x = 0; x < 8; x++)
         {
-            if (PlayerData.instance.houseSet[x + a].own)
+            if (PlayerData.instance.houseSet[x + firstHouse].own)
             {
-                if (new BigInteger(PlayerData.instance.houseSet[x + a].priseUp) <= PlayerData.instance.gold)
+                if (new BigInteger(PlayerData.instance.houseSet[x + firstHouse].priseUp) <= PlayerData.instance.gold)
                 {
                     upgradesButton[x].interactable = true;
                 }
@@ -282,11 +282,11 @@ public class GameManager : MonoBehaviour {
                 {
                     upgradesButton[x].interactable = false;
                 }
-                homesButtonPriseText[x].text = AbbreviationGold(new BigInteger(PlayerData.instance.houseSet[x + a].priseUp), 4);
+                homesButtonPriseText[x].text = AbbreviationGold(new BigInteger(PlayerData.instance.houseSet[x + firstHouse].priseUp), 4);
             }
             else
             {
-                if (new BigInteger(PlayerData.instance.houseSet[x + a].prise) <= PlayerData.instance.gold)
+                if (new BigInteger(PlayerData.instance.houseSet[x + firstHouse].prise) <= PlayerData.instance.gold)
                 {
                     upgradesButton[x].interactable = true;
                 }
@@ -294,7 +294,7 @@ public class GameManager : MonoBehaviour {
                 {
                     upgradesButton[x].interactable = false;
                 }
-                homesButtonPriseText[x].text = AbbreviationGold(new BigInteger(PlayerData.instance.houseSet[x + a].prise), 4);
+                homesButtonPriseText[x].text = AbbreviationGold(new BigInteger(PlayerData.instance.houseSet[x + firstHouse].prise), 4);
             }
         }
         SetLock();
@@ -302,42 +302,42 @@ public class GameManager : MonoBehaviour {
 
     void SetRents()
     {
-        int a = curretDistrict * 8;
+        int firstHouse = curretDistrict * 8;
 
         for (int x = 0; x < 8; x++)
         {
 
-            if (PlayerData.instance.houseSet[x + a].own)
+            if (PlayerData.instance.houseSet[x + firstHouse].own)
             {
                 // Displayed rent applies the manager percentage, the timed bonus and
                 // profitModifier; values of 1000 or more are shortened with a suffix, for example
                 // 25000 becomes "25 K".
-                if (new BigInteger(PlayerData.instance.houseSet[x + a].rent)
+                if (new BigInteger(PlayerData.instance.houseSet[x + firstHouse].rent)
                     * managerRentBonyses[curretDistrict]/100 * rentBonus * PlayerData.instance.profitModifier >= 1000)
                 {
 
-                    BigInteger yb = new BigInteger(PlayerData.instance.houseSet[x + a].rent)
+                    BigInteger shortRent = new BigInteger(PlayerData.instance.houseSet[x + firstHouse].rent)
                                     * managerRentBonyses[curretDistrict] / 100 * rentBonus * PlayerData.instance.profitModifier;                   
-                    int b = -1;
-                    while (yb >= 1000)
+                    int prefix = -1;
+                    while (shortRent >= 1000)
                     {
-                        yb /= 1000;
-                        b++;
+                        shortRent /= 1000;
+                        prefix++;
                     }
-                    string ye = yb.ToString() + " ";
-                    if (b > prefikses.Length - 1)
+                    string rentText = shortRent.ToString() + " ";
+                    if (prefix > prefikses.Length - 1)
                     {
-                        ye += prefikses[prefikses.Length - 1];
-                        b = b - prefikses.Length;
+                        rentText += prefikses[prefikses.Length - 1];
+                        prefix = prefix - prefikses.Length;
                     }
 
-                    ye += prefikses[b];
-                    homesButtonRentText[x].text = ye + "/SEC";
+                    rentText += prefikses[prefix];
+                    homesButtonRentText[x].text = rentText + "/SEC";
                 }
                 else
                 {
                     homesButtonRentText[x].text = 
-                       (new BigInteger(PlayerData.instance.houseSet[x + a].rent)
+                       (new BigInteger(PlayerData.instance.houseSet[x + firstHouse].rent)
                                     * managerRentBonyses[curretDistrict] / 100 * rentBonus * PlayerData.instance.profitModifier).ToString() + "/SEC";
                 }
 
@@ -354,12 +354,12 @@ public class GameManager : MonoBehaviour {
     /// </summary>
     void SetUpProgressScrollHomes()
     {
-        int a = curretDistrict * 8;
+        int firstHouse = curretDistrict * 8;
         for(int x = 0;x<8;x++)
         {
-            if (PlayerData.instance.houseSet[x + a].own)
+            if (PlayerData.instance.houseSet[x + firstHouse].own)
             {
-                HomeProgerssScroll(x + a, x);
+                HomeProgerssScroll(x + firstHouse, x);
             }
             else
             {
@@ -388,28 +388,28 @@ public class GameManager : MonoBehaviour {
     /// </summary>
     void Rent(int district, bool tap)
     {
-        int a = district * 8;
-        BigInteger rentPromogo = 0;
-        for (int x = a; x < a + 8; x++)
+        int firstHouse = district * 8;
+        BigInteger rentSum = 0;
+        for (int x = firstHouse; x < firstHouse + 8; x++)
         {
             if (PlayerData.instance.houseSet[x].own)
             {
-                rentPromogo += new BigInteger(PlayerData.instance.houseSet[x].rent);
+                rentSum += new BigInteger(PlayerData.instance.houseSet[x].rent);
                 if(district == curretDistrict)
                 {
                     if (tap)
                     {
                         // Roughly 9% of taps (values 91 to 99) count as critical and add the
                         // house's rent a second time.
-                        int b = UnityEngine.Random.Range(0, 100);
+                        int roll = UnityEngine.Random.Range(0, 100);
                         //Critical Apper
-                        if (b > 90)
+                        if (roll > 90)
                         {
-                            rentPromogo += new BigInteger(PlayerData.instance.houseSet[x].rent);
+                            rentSum += new BigInteger(PlayerData.instance.houseSet[x].rent);
                             textManager.ShowRentText(homesGO[x].gameObject.transform.position,
                                      AbbreviationGold(new BigInteger(PlayerData.instance.houseSet[x].rent)
                                      * 2 * managerRentBonyses[district] / 100 * rentBonus * PlayerData.instance.profitModifier, 4), true, false);
-                            textManager.ShowRentGoldSprite(homesGO[x].gameObject.transform.position, x - a);
+                            textManager.ShowRentGoldSprite(homesGO[x].gameObject.transform.position, x - firstHouse);
                             homesGO[x].ScaleForm(true);
                         }
                         else
@@ -418,7 +418,7 @@ public class GameManager : MonoBehaviour {
                             textManager.ShowRentText(homesGO[x].gameObject.transform.position,
                                      AbbreviationGold(new BigInteger(PlayerData.instance.houseSet[x].rent)
                                      * managerRentBonyses[district] / 100 * rentBonus * PlayerData.instance.profitModifier, 4), false, false);
-                            textManager.ShowRentGoldSprite(homesGO[x].gameObject.transform.position, x - a);
+                            textManager.ShowRentGoldSprite(homesGO[x].gameObject.transform.position, x - firstHouse);
                         }
                     }
                     else
@@ -432,12 +432,12 @@ public class GameManager : MonoBehaviour {
         }
         if (tap)
         {
-            rentPromogo *= PlayerData.instance.tapModifier;
+            rentSum *= PlayerData.instance.tapModifier;
         }
-        PlayerData.instance.gold = PlayerData.instance.gold + rentPromogo * managerRentBonyses[district]/100 * rentBonus * PlayerData.instance.profitModifier;
+        PlayerData.instance.gold = PlayerData.instance.gold + rentSum * managerRentBonyses[district]/100 * rentBonus * PlayerData.instance.profitModifier;
         // This accumulates one second of income for the per-second label; Update clears it after
         // each display.
-        secAgoGold += rentPromogo * managerRentBonyses[district] / 100 * rentBonus * PlayerData.instance.profitModifier;
+        secAgoGold += rentSum * managerRentBonyses[district] / 100 * rentBonus * PlayerData.instance.profitModifier;
         UpdatePlayerGoldText();
     }
 
@@ -528,10 +528,10 @@ public class GameManager : MonoBehaviour {
     void SetLock()
     {
         bool nolock = false;
-        int a = 8 * curretDistrict;
+        int firstHouse = 8 * curretDistrict;
         for (int x = 0; x < 8; x++)
         {
-            if (PlayerData.instance.houseSet[x + a].own)
+            if (PlayerData.instance.houseSet[x + firstHouse].own)
             {
                 nolock = true;
 
@@ -599,21 +599,21 @@ public class GameManager : MonoBehaviour {
     {
         // Slots start as empty; any of the three slots not claimed by a manager in this district
         // falls back to the empty sprite.
-        bool[] a = new bool[] { true, true, true };
+        bool[] emptyPlace = new bool[] { true, true, true };
         for (int x = 0; x < PlayerData.instance.managersData.Length; x++)
         {
             if (PlayerData.instance.managersData[x].curretDistrict == curretDistrict
                 && PlayerData.instance.managersData[x].curretPlace >= 0)
             {
                 managersAvatars[PlayerData.instance.managersData[x].curretPlace].sprite = managersSprines[PlayerData.instance.managersData[x].portret];
-                a[PlayerData.instance.managersData[x].curretPlace] = false;
+                emptyPlace[PlayerData.instance.managersData[x].curretPlace] = false;
             }
         }
-        for (int b = 0; b < 3; b++)
+        for (int place = 0; place < 3; place++)
         {
-            if (a[b])
+            if (emptyPlace[place])
             {
-                managersAvatars[b].sprite = emtiSprite;
+                managersAvatars[place].sprite = emtiSprite;
             }
         }
     }
@@ -629,10 +629,10 @@ public class GameManager : MonoBehaviour {
 
     void SetScrolbars(float timer)
     {
-        int a = curretDistrict * 8;
+        int firstHouse = curretDistrict * 8;
         for(int x= 0; x < 8; x++)
         {
-            if (PlayerData.instance.houseSet[x + a].own)
+            if (PlayerData.instance.houseSet[x + firstHouse].own)
             {
                 // The bars show secTimer, the fill toward the next one-second payout, for every
                 // owned house.
@@ -791,16 +791,16 @@ public class GameManager : MonoBehaviour {
 
     BigInteger RentInt(int district)
     {
-        int a = district * 8;
-        BigInteger rentPromogo = 0;
-        for (int x = a; x < a + 8; x++)
+        int firstHouse = district * 8;
+        BigInteger rentSum = 0;
+        for (int x = firstHouse; x < firstHouse + 8; x++)
         {
             if (PlayerData.instance.houseSet[x].own)
             {
-                rentPromogo += new BigInteger(PlayerData.instance.houseSet[x].rent) * managerRentBonyses[district] / 100 * rentBonus * PlayerData.instance.profitModifier;
+                rentSum += new BigInteger(PlayerData.instance.houseSet[x].rent) * managerRentBonyses[district] / 100 * rentBonus * PlayerData.instance.profitModifier;
             }
         }
-        return rentPromogo;
+        return rentSum;
     }
 
     /// <summary>
@@ -832,29 +832,29 @@ public class GameManager : MonoBehaviour {
     public string AbbreviationGold(BigInteger number, int charactersInNumber)
     {
         string _returner;
-        BigInteger between = 1;
+        BigInteger limit = 1;
         for (int x = 0; x < charactersInNumber; x++)
         {
-            between = between * 10;
+            limit = limit * 10;
         }
         // Numbers under 10^digits print in full; otherwise each division by 1000 adds a suffix
         // step, for example 1234567 with 4 digits becomes "1234K".
-        if (number >= between)
+        if (number >= limit)
         {
-            BigInteger a = number;
-            int b = -1;
-            while (a >= between)
+            BigInteger shortNumber = number;
+            int prefix = -1;
+            while (shortNumber >= limit)
             {
-                a = a / 1000;
-                b++;
+                shortNumber = shortNumber / 1000;
+                prefix++;
             }
-            _returner = a.ToString();
-            if (b > prefikses.Length - 1)
+            _returner = shortNumber.ToString();
+            if (prefix > prefikses.Length - 1)
             {
                 _returner += prefikses[prefikses.Length -1];
-                b = b - prefikses.Length;
+                prefix = prefix - prefikses.Length;
             }
-            _returner += prefikses[b];
+            _returner += prefikses[prefix];
         }
         else
         {            
