@@ -81,24 +81,24 @@ public class BustersManager : MonoBehaviour
                     priseImage[i].color = new Color(1, 1, 1);
                 }
 
-                BigInteger tmpPrise = new BigInteger( PlayerData.instance.bustersSetings[i].prise);
+                BigInteger prise = new BigInteger( PlayerData.instance.bustersSetings[i].prise);
                 // Prices of a million or more are cut by thousands until under a million and
                 // tagged with a suffix. For example, 2,500,000 becomes "2500 K" and 1,500,000,000
                 // becomes "1500 M". The count starts at -1 so that the first division maps to 'K'.
-                if (tmpPrise >= 1000000)
+                if (prise >= 1000000)
                 {
-                    BigInteger tempPrise = tmpPrise;
-                    int tempCount = -1;
-                    while (tempPrise >= 1000000)
+                    BigInteger shortPrise = prise;
+                    int prefix = -1;
+                    while (shortPrise >= 1000000)
                     {
-                        tempPrise /= 1000;
-                        tempCount++;
+                        shortPrise /= 1000;
+                        prefix++;
                     }
-                    prises[i].text = tempPrise.ToString() + ' ' + prefikses[tempCount];
+                    prises[i].text = shortPrise.ToString() + ' ' + prefikses[prefix];
                 }
                 else
                 {
-                    prises[i].text = tmpPrise.ToString();
+                    prises[i].text = prise.ToString();
                 }
                 avatars[i].sprite = avatarsSprite[i];
                 names[i].text = PlayerData.instance.bustersSetings[i].message;

@@ -17,7 +17,7 @@ public class Graphmanager : MonoBehaviour
     bool gameNow;
     float secTimer;
 
-    Vector3 preshensPoz = new Vector3(-290, -45, 0);
+    Vector3 endPoz = new Vector3(-290, -45, 0);
 
     int summ;
 
@@ -30,7 +30,7 @@ public class Graphmanager : MonoBehaviour
         // segment falls at -22 degrees unless the player taps.
         summ = -11;
         gameObject.SetActive(true);
-        preshensPoz = new Vector3(-290, -45, 0);
+        endPoz = new Vector3(-290, -45, 0);
         timerText.text = "10";
         GameManager.instance.pause = true;
     }
@@ -46,13 +46,13 @@ public class Graphmanager : MonoBehaviour
 
         Debug.Log(angle);
 
-            Debug.Log(preshensPoz);
+            Debug.Log(endPoz);
 
             // The horizontal run is always 45. For example, 0 degrees gives length 45 and 60
             // degrees gives 90. Five is added to the drawn width below.
             float length = 45/(float)System.Math.Cos(System.Math.PI * angle / 180);
 
-            lines[timer].anchoredPosition = new Vector2(preshensPoz.x, preshensPoz.y);
+            lines[timer].anchoredPosition = new Vector2(endPoz.x, endPoz.y);
             lines[timer].sizeDelta = new Vector2(length + 5, 30);
 
             Quaternion rot = Quaternion.Euler(0, 0, angle);
@@ -62,15 +62,15 @@ public class Graphmanager : MonoBehaviour
 
             // This is the vertical change: sqrt(90² - 45²) ≈ 78 at 60 degrees. The square root
             // loses the sign, so the angle's sign picks the direction.
-            float minus = (float)System.Math.Sqrt(length * length - 45 * 45);
+            float rise = (float)System.Math.Sqrt(length * length - 45 * 45);
 
         if (angle > 0)
         {
-            preshensPoz = new Vector3(preshensPoz.x + 45, preshensPoz.y + minus, 0);
+            endPoz = new Vector3(endPoz.x + 45, endPoz.y + rise, 0);
         }
         else
         {
-            preshensPoz = new Vector3(preshensPoz.x + 45, preshensPoz.y - minus, 0);
+            endPoz = new Vector3(endPoz.x + 45, endPoz.y - rise, 0);
         }
         // Every segment after the first starts from -8, which is -16 degrees. Taps must be
         // repeated each second.
@@ -120,7 +120,7 @@ public class Graphmanager : MonoBehaviour
 
         // The line starts at y = -45, so ending level or higher wins. Integer division means gold
         // below 10 doesn't change.
-        if(preshensPoz.y >= -45)
+        if(endPoz.y >= -45)
         {
             PlayerData.instance.gold += PlayerData.instance.gold / 10;
         }

@@ -116,7 +116,7 @@ public class KarnavalManager : MonoBehaviour
     void SpavnClouns()
     {
         // startPoz holds five points per district. District 2 uses entries 10 to 14.
-        int csping = gameManagerSkript.curretDistrict * 5;
+        int firstPoint = gameManagerSkript.curretDistrict * 5;
 
         houseCanvas.SetActive(false);
 
@@ -126,8 +126,8 @@ public class KarnavalManager : MonoBehaviour
             // remaining points stay empty.
             if(OffClouns.Count > 0)
             {
-                OffClouns[OffClouns.Count - 1].transform.position = startPoz[i + csping].position;
-                OffClouns[OffClouns.Count - 1].transform.rotation = startPoz[i + csping].rotation;
+                OffClouns[OffClouns.Count - 1].transform.position = startPoz[i + firstPoint].position;
+                OffClouns[OffClouns.Count - 1].transform.rotation = startPoz[i + firstPoint].rotation;
                 OffClouns[OffClouns.Count - 1].SetActive(true);
                 OffClouns[OffClouns.Count - 1].GetComponent<Cloun>().StartRun(i);
                 OffClouns.RemoveAt(OffClouns.Count - 1);

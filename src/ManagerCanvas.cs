@@ -136,7 +136,7 @@ public class ManagerCanvas : MonoBehaviour
         curretlist = 0;
 
         Holder.localPosition = new Vector3(Holder.localPosition.x, 0, Holder.localPosition.z);
-        float how = 300;
+        float newY = 300;
 
         curretNumbers = 0;
         PlayerData.instance.SaveData();
@@ -148,8 +148,8 @@ public class ManagerCanvas : MonoBehaviour
             if(PlayerData.instance.managersData[i].curretDistrict == -1)
             {
                 managers[i].SetActive(true);
-                managersRT[i].localPosition = new Vector3(0, how, 0);
-                how -= 300;
+                managersRT[i].localPosition = new Vector3(0, newY, 0);
+                newY -= 300;
                 curretNumbers += 1;
 
                 if (!PlayerData.instance.managersData[i].own)
@@ -163,26 +163,26 @@ public class ManagerCanvas : MonoBehaviour
                         priseImage[i].color = new Color(1, 1, 1);
                     }
 
-                    BigInteger localP = new BigInteger(PlayerData.instance.managersData[i].prise);
+                    BigInteger prise = new BigInteger(PlayerData.instance.managersData[i].prise);
 
                     // Divides by 1000 until the value is under a million, so 3 to 6 digits remain.
                     // 2,500,000 shows "2500 K" and 1,500,000,000 shows "1500 M".
-                    if (localP >= 1000000)
+                    if (prise >= 1000000)
                     {
-                        BigInteger localBig = localP;
+                        BigInteger shortPrise = prise;
                         int prefix = -1;
 
-                        while (localBig >= 1000000)
+                        while (shortPrise >= 1000000)
                         {
-                            localBig /= 1000;
+                            shortPrise /= 1000;
                             prefix++;
                         }
 
-                        prises[i].text = localBig.ToString() + " " + prefikses[prefix];
+                        prises[i].text = shortPrise.ToString() + " " + prefikses[prefix];
                     }
                     else
                     {
-                        prises[i].text = localP.ToString();
+                        prises[i].text = prise.ToString();
                     }
 
                     

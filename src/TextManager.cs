@@ -19,7 +19,7 @@ public class TextManager : MonoBehaviour
     public Vector3 offset_1;
     public Camera mainCamera;
 
-    public void ShowRentText(Vector3 homePoz, string stroka, bool crit, bool minus )
+    public void ShowRentText(Vector3 homePoz, string text, bool crit, bool minus )
     {
         if (oFFrentTexts.Count > 0)
         {
@@ -27,9 +27,9 @@ public class TextManager : MonoBehaviour
             oFFrentTexts.Remove(item);
             AliverentTexts.Add(item);
             if(minus==false)
-                item.StartText(stroka, homePoz, Random.Range(0.6f, 0.8f), crit, minus);
+                item.StartText(text, homePoz, Random.Range(0.6f, 0.8f), crit, minus);
             else
-                item.StartText(stroka, homePoz, Random.Range(1f, 1.2f), crit, minus);
+                item.StartText(text, homePoz, Random.Range(1f, 1.2f), crit, minus);
         }
     }
 

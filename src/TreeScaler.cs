@@ -3,7 +3,7 @@ using UnityEngine;
 public class TreeScaler : MonoBehaviour {
 
     private bool big=false;
-    private int chet;
+    private int steps;
     private int random = 1;
     // Use this for initialization
     void Start ()
@@ -26,21 +26,21 @@ public class TreeScaler : MonoBehaviour {
         if (big == true)
         {
             transform.localScale = transform.localScale + new Vector3(0.01f, 0.01f, 0.01f);
-            chet++;
-            if (chet > 10)
+            steps++;
+            if (steps > 10)
             {
                 big = false;
-                chet = 0;
+                steps = 0;
             }
         }
         else
         {
             transform.localScale = transform.localScale - new Vector3(0.01f, 0.01f, 0.01f);
-            chet++;
-            if (chet > 10)
+            steps++;
+            if (steps > 10)
             {
                 big = true;
-                chet = 0;
+                steps = 0;
             }
         }
     }
