@@ -131,11 +131,10 @@ public class GameManager : MonoBehaviour {
     IEnumerator BonusCarutine(int time)
     {
 
-        int i = time;
-        while (i > 0)
+        while (time > 0)
         {
-            i--;
-            bonusText.text = i.ToString() + "sec";
+            time--;
+            bonusText.text = time.ToString() + "sec";
             yield return new WaitForSeconds(1.0f);
         }
         rentBonus = 1;
@@ -609,7 +608,7 @@ public class GameManager : MonoBehaviour {
                 emptyPlace[PlayerData.instance.managersData[x].curretPlace] = false;
             }
         }
-        for (int place = 0; place < 3; place++)
+        for (int place = 0; place < emptyPlace.Length; place++)
         {
             if (emptyPlace[place])
             {

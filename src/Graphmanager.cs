@@ -55,8 +55,7 @@ public class Graphmanager : MonoBehaviour
             lines[timer].anchoredPosition = new Vector2(endPoz.x, endPoz.y);
             lines[timer].sizeDelta = new Vector2(length + 5, 30);
 
-            Quaternion rot = Quaternion.Euler(0, 0, angle);
-            lines[timer].rotation = rot;
+            lines[timer].rotation = Quaternion.Euler(0, 0, angle);
 
             linesGO[timer].SetActive(true);
 
